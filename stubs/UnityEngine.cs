@@ -65,7 +65,7 @@ namespace UnityEngine
         public T GetComponentInParent<T>()
         {
             for (Transform t = transform; t != null; t = t.parent)
-                foreach (T c in t.gameObject.components.OfType<T>())
+                if (t.GetComponent<T>() is T c)
                     return c;
             return default(T);
         }
