@@ -31,9 +31,9 @@ namespace TF2GoldenFryingPan
             mat_Gold = transform.Find("MatReference").GetComponent<MeshRenderer>().material;
 
             bluntAttack = this.GetComponent<ImpactSFX>();
-            // Combines with the existing handlers instead of replacing them; the managed lambda is
+            // Combines with the existing handlers instead of replacing them; the managed delegate is
             // cast to an Il2Cpp Action before combining.
-            bluntAttack.OnSignificantCollision = Il2CppSystem.Delegate.Combine(bluntAttack.OnSignificantCollision, (Il2CppSystem.Action<Collision, float>)(new Action<Collision, float>((Collision col, float f) => { OnSignificantCollision(col, f); }))).Cast<Il2CppSystem.Action<Collision, float>>();
+            bluntAttack.OnSignificantCollision = Il2CppSystem.Delegate.Combine(bluntAttack.OnSignificantCollision, (Il2CppSystem.Action<Collision, float>)new Action<Collision, float>(OnSignificantCollision)).Cast<Il2CppSystem.Action<Collision, float>>();
         }
 
         public void OnSignificantCollision(Collision collision, float force)
